@@ -1,0 +1,16 @@
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Security.Cryptography;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using SOLMEVIO.Tools;
+
+namespace Activation;
+
+/// <summary>
+/// Label stays set even when no response is present; check HasValue before reading Value.
+/// </summary>
+internal sealed record KeyValueRecord(ActivationResponse? Value, string Label)
+{
+    internal bool HasValue => Value != null;
+}
