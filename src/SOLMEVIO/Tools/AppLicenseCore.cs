@@ -77,7 +77,7 @@ public sealed class AppLicenseCore
     public LicenseStatus Status { get { lock (_gate) return _PinRejected ? LicenseStatus.NotLicensed : LicenseManager.Status; } }
 
     /// <summary>Three-way tier: licensed, trial active or not licensed. Thread-safe.</summary>
-    public AppLicenseTier Tier { get { lock (_gate) return _PinRejected ? AppLicenseTier.NotLicensed : LicenseManager.IsLicensed ? AppLicenseTier.Licensed : LicenseManager.IsTrialActive ? AppLicenseTier.TrialActive : AppLicenseTier.NotLicensed; } }
+    public AppLicenseTier Tier { get { lock (_gate) return _PinRejected ? AppLicenseTier.None : LicenseManager.IsLicensed ? AppLicenseTier.Licensed : LicenseManager.IsTrialActive ? AppLicenseTier.Trial : AppLicenseTier.None; } }
 
     /// <summary>True when the last gate evaluation rejected the license file against
     /// <see cref="AppLicenseOptions.PinnedKeys"/>. Thread-safe.</summary>

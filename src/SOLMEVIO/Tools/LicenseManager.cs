@@ -98,17 +98,17 @@ public static class LicenseManager
 
 
 
-        if (!response.HasValue())
+        if (!response.HasValue)
 
         {
 
-            return CreateErrorResult(response.GetLabel() ?? "Activation failed.");
+            return CreateErrorResult(response.Label ?? "Activation failed.");
 
         }
 
 
 
-        return CreateSuccessResult(response.GetValue(), installId: null);
+        return CreateSuccessResult(response.Value, installId: null);
 
     }
 
@@ -140,17 +140,17 @@ public static class LicenseManager
 
 
 
-        if (!response.HasValue())
+        if (!response.HasValue)
 
         {
 
-            return CreateErrorResult(response.GetLabel() ?? "Failed to start trial.");
+            return CreateErrorResult(response.Label ?? "Failed to start trial.");
 
         }
 
 
 
-        return CreateSuccessResult(response.GetValue(), installId);
+        return CreateSuccessResult(response.Value, installId);
 
     }
 
@@ -435,7 +435,7 @@ public static class LicenseManager
 
 
 
-        if (result.Error == "License expired." && record.LicenseType == "trial")
+        if (result.Error == "License expired" && record.LicenseType == "trial")
 
         {
 
