@@ -1,5 +1,8 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
+using Activation;
 using SOLMEVIO.Tools;
 using Xunit;
 
@@ -29,4 +32,41 @@ internal static class TestLicense
         listener.Stop();
         return port;
     }
+
+    /// <summary>Writes a licence file in the library's own format.</summary>
+    internal static void WriteLicenseFile(string path, string appName, string token) =>
+        File.WriteAllText(path, JsonSerializer.Serialize(new CachedLicense { AppName = appName, InstallId = "install-1", LicenseType = "full", Token = token, KeyId = "k1", PublicKeyPem = "pem" }));
 }
+
+/// <summary>Starts the licensing server's stand-in (stubs/LicenseServer) once, on a free loopback port.</summary>
+public sealed class LicenseServerFixture : IDisposable
+{
+    private readonly Process _server;
+
+    public string Url { get; }
+
+    public LicenseServerFixture()
+    {
+        int port = TestLicense.FreePort();
+        Url = "http://127.0.0.1:" + port;
+        var start = new ProcessStartInfo("dotnet", $"LicenseServer.dll --urls {Url}") { WorkingDirectory = AppContext.BaseDirectory };
+        start.Environment["Logging__LogLevel__Default"] = "Warning";
+        _server = Process.Start(start);
+        for (int attempt = 0; attempt < 150; attempt++)
+        {
+            try { using var client = new TcpClient("127.0.0.1", port); return; }
+            catch (SocketException) { Thread.Sleep(100); }
+        }
+        Dispose();
+        throw new InvalidOperationException("The licensing server's stand-in did not start.");
+    }
+
+    public void Dispose()
+    {
+        _server.Kill();
+        _server.Dispose();
+    }
+}
+
+[CollectionDefinition("LicenseServer")]
+public sealed class LicenseServerCollection : ICollectionFixture<LicenseServerFixture>;
