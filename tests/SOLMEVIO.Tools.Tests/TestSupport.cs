@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.Json;
 using Activation;
 using SOLMEVIO.Tools;
@@ -32,6 +33,12 @@ internal static class TestLicense
         listener.Stop();
         return port;
     }
+
+    /// <summary>An unsigned token: header, payload and signature as base64url.</summary>
+    internal static string Token(LicenseVerifier.AppLicensePayload payload, string header = """{"typ":"JWT","alg":"EdDSA","kid":"k1"}""") =>
+        $"{Base64Url(header)}.{Base64Url(JsonSerializer.Serialize(payload))}.{Base64Url("signature")}";
+
+    internal static string Base64Url(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 
     /// <summary>Writes a licence file in the library's own format.</summary>
     internal static void WriteLicenseFile(string path, string appName, string token) =>
