@@ -293,10 +293,12 @@ public static class LicenseVerifier
                         string? s = reader.GetString();
                         if (s is not null) list.Add(s);
                     }
+                    else
+                        reader.TrySkip();
                 }
             }
 
-            reader.Skip();
+            reader.TrySkip();
             return null;
         }
 
