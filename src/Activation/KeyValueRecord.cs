@@ -8,9 +8,9 @@ using SOLMEVIO.Tools;
 namespace Activation;
 
 /// <summary>
-/// Label stays set even when no response is present; check HasValue before reading Value.
+/// Error stays set even when no response is present; check HasValue before reading Value.
 /// </summary>
-internal sealed record KeyValueRecord(ActivationResponse? Value, string Label)
+internal sealed record KeyValueRecord(ActivationResponse? Value, string Error)
 {
     internal bool HasValue => Value != null;
 }

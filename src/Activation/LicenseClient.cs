@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Reflection;
 using System.Threading.Tasks;
 using Resources;
 
@@ -46,31 +48,31 @@ internal sealed class LicenseClient
         });
     }
 
-    internal async Task<string> GetKeyId(string token)
+    internal async Task<string> GetTokenStatus(string token)
     {
         // Every failure, including network errors and bad JSON, collapses to null, so callers
         // cannot tell a refusal from an outage.
         try
         {
-            using var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, StringTable.StringResource133());
-            httpRequestMessage.Headers.Add(StringTable.StringResource129(), _apiKey);
-            httpRequestMessage.Content = JsonContent.Create(new TokenRequest
+            using var request = new HttpRequestMessage(HttpMethod.Post, StringTable.StringResource133());
+            request.Headers.Add(StringTable.StringResource129(), _apiKey);
+            request.Content = JsonContent.Create(new TokenRequest
             {
                 Token = token,
                 AppVersion = GetAppVersion(),
                 MachineId = Fingerprint.Compute(_productKey),
                 MachineName = Environment.MachineName,
             });
-            using var httpResponseMessage = await _httpClient.SendAsync(httpRequestMessage);
-            if (!httpResponseMessage.IsSuccessStatusCode)
+            using var response = await _httpClient.SendAsync(request);
+            if (!response.IsSuccessStatusCode)
             {
                 return null;
             }
 
             // A blank or missing status yields null, and any other status is lower-cased so
             // callers compare one case.
-            var response = await httpResponseMessage.Content.ReadFromJsonAsync<ResponseStatus>();
-            return string.IsNullOrWhiteSpace(response?.Status) ? null : response.Status.ToLowerInvariant();
+            var status = await response.Content.ReadFromJsonAsync<ResponseStatus>();
+            return string.IsNullOrWhiteSpace(status?.Status) ? null : status.Status.ToLowerInvariant();
         }
         catch
         {
@@ -82,29 +84,29 @@ internal sealed class LicenseClient
     {
         try
         {
-            var assembly = System.Reflection.Assembly.GetEntryAssembly();
+            var assembly = Assembly.GetEntryAssembly();
             if (assembly == null)
             {
                 return null;
             }
 
-            var customAttribute = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<System.Reflection.AssemblyInformationalVersionAttribute>(
-                (System.Collections.IEnumerable)assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyInformationalVersionAttribute), inherit: false)));
+            var attribute = assembly.GetCustomAttributes(typeof(AssemblyInformationalVersionAttribute), inherit: false)
+                .OfType<AssemblyInformationalVersionAttribute>().FirstOrDefault();
             // The informational version is preferred; the assembly version is used only when it is
             // missing or blank.
-            var text = string.IsNullOrWhiteSpace(customAttribute?.InformationalVersion)
+            var version = string.IsNullOrWhiteSpace(attribute?.InformationalVersion)
                 ? assembly.GetName().Version?.ToString()
-                : customAttribute!.InformationalVersion;
+                : attribute!.InformationalVersion;
 
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(version))
             {
                 return null;
             }
 
             // Build metadata after '+' is dropped, so "1.2.0+abc" becomes "1.2.0"; a leading '+'
             // (index 0) keeps the whole text.
-            var num = text.IndexOf('+');
-            return num > 0 ? text[..num] : text;
+            var plusIndex = version.IndexOf('+');
+            return plusIndex > 0 ? version[..plusIndex] : version;
         }
         catch
         {
@@ -120,30 +122,29 @@ internal sealed class LicenseClient
     {
         try
         {
-            using var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, url);
-            httpRequestMessage.Headers.Add(StringTable.StringResource129(), _apiKey);
-            httpRequestMessage.Content = JsonContent.Create(payload);
-            using var httpResponseMessage = await _httpClient.SendAsync(httpRequestMessage);
-            if (!httpResponseMessage.IsSuccessStatusCode)
+            using var request = new HttpRequestMessage(HttpMethod.Post, url);
+            request.Headers.Add(StringTable.StringResource129(), _apiKey);
+            request.Content = JsonContent.Create(payload);
+            using var response = await _httpClient.SendAsync(request);
+            if (!response.IsSuccessStatusCode)
             {
                 // The server's own error body is passed back when present; otherwise the message
                 // is built from the status code and reason phrase.
-                var text = await httpResponseMessage.Content.ReadAsStringAsync();
-                var text2 = string.IsNullOrWhiteSpace(text)
-                    ? StringTable.StringResource130() + (int)httpResponseMessage.StatusCode + StringTable.StringResource131() + httpResponseMessage.ReasonPhrase
-                    : text;
-                return new KeyValueRecord(null, text2);
+                var body = await response.Content.ReadAsStringAsync();
+                return new KeyValueRecord(null, string.IsNullOrWhiteSpace(body)
+                    ? StringTable.StringResource130() + (int)response.StatusCode + StringTable.StringResource131() + response.ReasonPhrase
+                    : body);
             }
 
-            return new KeyValueRecord(await httpResponseMessage.Content.ReadFromJsonAsync<ActivationResponse>(), null);
+            return new KeyValueRecord(await response.Content.ReadFromJsonAsync<ActivationResponse>(), null);
         }
         catch (HttpRequestException ex)
         {
             return new KeyValueRecord(null, StringTable.StringResource132() + ex.Message);
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            return new KeyValueRecord(null, ex2.Message);
+            return new KeyValueRecord(null, ex.Message);
         }
     }
 }

@@ -76,15 +76,15 @@ internal static class Fingerprint
         try
         {
             using var registryKey = Registry.LocalMachine.OpenSubKey(StringTable.StringResource14());
-            var text = registryKey?.GetValue(StringTable.StringResource15()) as string;
+            var machineId = registryKey?.GetValue(StringTable.StringResource15()) as string;
             // An empty result means the identifier was unavailable; callers get "" rather than an
             // exception.
-            if (string.IsNullOrWhiteSpace(text))
+            if (string.IsNullOrWhiteSpace(machineId))
             {
                 return string.Empty;
             }
 
-            var bytes = Encoding.UTF8.GetBytes(StringTable.StringResource107() + productKey + StringTable.StringResource17() + text);
+            var bytes = Encoding.UTF8.GetBytes(StringTable.StringResource107() + productKey + StringTable.StringResource17() + machineId);
             return Convert.ToHexString(SHA256.HashData(bytes), 0, 16);
         }
         catch

@@ -102,7 +102,7 @@ public static class LicenseManager
 
         {
 
-            return CreateErrorResult(response.Label ?? "Activation failed.");
+            return CreateErrorResult(response.Error ?? "Activation failed.");
 
         }
 
@@ -144,7 +144,7 @@ public static class LicenseManager
 
         {
 
-            return CreateErrorResult(response.Label ?? "Failed to start trial.");
+            return CreateErrorResult(response.Error ?? "Failed to start trial.");
 
         }
 
@@ -288,7 +288,7 @@ public static class LicenseManager
 
 
 
-        var response = await _apiClient!.GetKeyId(licenseRecord.Token);
+        var response = await _apiClient!.GetTokenStatus(licenseRecord.Token);
 
 
 
