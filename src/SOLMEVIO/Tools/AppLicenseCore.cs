@@ -132,7 +132,7 @@ public sealed class AppLicenseCore
             // A product key forced by an in-flight operation takes priority over the key stored in
             // the license file. Without it, an activation under an additional key would
             // re-initialize under the wrong product.
-            _currentProductKey = _productKeyOverride ?? _AlternateProductKeyOffered(licensePath);
+            _currentProductKey = _productKeyOverride ?? _ProductKeyForLicenseFile(licensePath);
             // This blocks synchronously on the async initialization while _gate is held. Any
             // failure is swallowed, so the manager keeps whatever state it had before.
             LicenseManager.InitializeAsync(_BuildManagerConfig()).GetAwaiter().GetResult();
@@ -146,7 +146,7 @@ public sealed class AppLicenseCore
 
     /// <summary>The <see cref="AppLicenseOptions.AdditionalProductKeys"/> entry that matches the
     /// product key stored in the license file, else the app's <see cref="AppLicenseOptions.ProductKey"/>.</summary>
-    private string _AlternateProductKeyOffered(string licensePath)
+    private string _ProductKeyForLicenseFile(string licensePath)
     {
         // With no additional keys, the license file is not read at all.
         if (Options.AdditionalProductKeys.Count == 0) return Options.ProductKey;
@@ -297,7 +297,7 @@ public sealed class AppLicenseCore
         if (result.ok) return _Finish(result);
         // After a transport failure, or an error matching this message, the additional product
         // keys are not tried and the first result is returned as is.
-        if (_IsPht(result.message) || result.message.Contains(StringTable.StringResource109(), StringComparison.OrdinalIgnoreCase)) return result;
+        if (_IsTransportError(result.message) || result.message.Contains(StringTable.StringResource109(), StringComparison.OrdinalIgnoreCase)) return result;
         foreach (string alt in Options.AdditionalProductKeys)
         {
             var retry = await _ActivateViaServerAsync(alt, key, mail, progress);
@@ -320,7 +320,7 @@ public sealed class AppLicenseCore
         _productKeyOverride = Options.AdditionalProductKeys.Count == 0 ? null : candidateKey;
         try
         {
-            return await _RunWithCompatTransportAsync(() => LicenseManager.ActivateAsync(productKey, email), progress);
+            return await _RunLicenseOperationAsync(() => LicenseManager.ActivateAsync(productKey, email), progress);
         }
         finally
         {
@@ -334,7 +334,7 @@ public sealed class AppLicenseCore
     /// <summary>Runs a license operation: retries once on the fallback API URL after a
     /// transport failure, retries clock errors up to <see cref="AppLicenseOptions.ClockRetries"/>
     /// times, then evaluates the pin gate and the resulting license state.</summary>
-    private async Task<(bool ok, string message)> _RunWithCompatTransportAsync(Func<Task<LicenseActivationResult>> apply, Action<string> progress)
+    private async Task<(bool ok, string message)> _RunLicenseOperationAsync(Func<Task<LicenseActivationResult>> apply, Action<string> progress)
     {
         _BeginCheck();
         try
@@ -344,14 +344,14 @@ public sealed class AppLicenseCore
             // The fallback URL is tried at most once per operation. This happens only on a
             // transport failure, when no URL override is active, when a fallback is configured,
             // and while the primary URL is still in use.
-            if (!result.Success && _IsPht(result.Error) && _ApiUrlOverride() == null && !string.IsNullOrWhiteSpace(Options.FallbackApiUrl) && _currentApiBaseUrl == Options.PrimaryApiUrl)
+            if (!result.Success && _IsTransportError(result.Error) && _ApiUrlOverride() == null && !string.IsNullOrWhiteSpace(Options.FallbackApiUrl) && _currentApiBaseUrl == Options.PrimaryApiUrl)
             {
                 _currentApiBaseUrl = Options.FallbackApiUrl;
                 Initialize();
                 result = await apply();
                 // If the fallback also fails with a transport error, the primary URL is restored.
                 // On any other outcome the fallback stays in use for later operations.
-                if (!result.Success && _IsPht(result.Error)) _currentApiBaseUrl = Options.PrimaryApiUrl;
+                if (!result.Success && _IsTransportError(result.Error)) _currentApiBaseUrl = Options.PrimaryApiUrl;
             }
             // Only clock errors are retried, ClockRetries times at most, with ClockRetryDelay
             // between attempts. With ClockRetries at zero there is no retry.
@@ -439,9 +439,8 @@ public sealed class AppLicenseCore
     /// <param name="progress">Optional callback for short status lines while the call is in flight.</param>
     public async Task<(bool ok, string message)> StartTrialAsync(string email, Action<string> progress = null)
     {
-        string trialEmail = email;
         if (!Options.TrialOffered) return (false, string.Concat(StringTable.StringResource112(), DisplayName, StringTable.StringResource46()));
-        if (!IsValidEmail(trialEmail)) return (false, StringTable.StringResource113());
+        if (!IsValidEmail(email)) return (false, StringTable.StringResource113());
         Initialize();
         // This refuses a trial while the machine already runs under a different product key of
         // this app, so an existing license is not overwritten by a trial.
@@ -453,7 +452,7 @@ public sealed class AppLicenseCore
         _productKeyOverride = Options.AdditionalProductKeys.Count == 0 ? null : Options.ProductKey;
         try
         {
-            var result = await _RunWithCompatTransportAsync(() => LicenseManager.StartOrCheckTrialAsync(trialEmail.Trim()), progress);
+            var result = await _RunLicenseOperationAsync(() => LicenseManager.StartOrCheckTrialAsync(email.Trim()), progress);
             return result.ok ? _Finish(result) : result;
         }
         finally
@@ -555,11 +554,11 @@ public sealed class AppLicenseCore
         if (payload == null) return null;
         try
         {
-            JsonElement Root = payload.RootElement;
+            JsonElement root = payload.RootElement;
 
             string ReadString(string key)
             {
-                if (!Root.TryGetProperty(key, out var value) || value.ValueKind != JsonValueKind.String)
+                if (!root.TryGetProperty(key, out var value) || value.ValueKind != JsonValueKind.String)
                     return null;
                 return value.GetString();
             }
@@ -568,13 +567,13 @@ public sealed class AppLicenseCore
             {
                 try
                 {
-                    if (!Root.TryGetProperty(key, out var value) || value.ValueKind != JsonValueKind.Number || !value.TryGetInt64(out long s)) return null;
+                    if (!root.TryGetProperty(key, out var value) || value.ValueKind != JsonValueKind.Number || !value.TryGetInt64(out long s)) return null;
                     return DateTimeOffset.FromUnixTimeSeconds(s);
                 }
                 catch (ArgumentOutOfRangeException) { return null; }
             }
 
-            string nestedText = Root.TryGetProperty(StringTable.StringResource19(), out var nested) && nested.ValueKind == JsonValueKind.Object
+            string nestedText = root.TryGetProperty(StringTable.StringResource19(), out var nested) && nested.ValueKind == JsonValueKind.Object
                 && nested.TryGetProperty(StringTable.StringResource20(), out var nestedValue) && nestedValue.ValueKind == JsonValueKind.String ? nestedValue.GetString() : null;
             return new AppLicenseDetails(
                 ReadString(StringTable.StringResource2()) ?? _currentProductKey,
@@ -623,9 +622,9 @@ public sealed class AppLicenseCore
 
     public string StatusText()
     {
-        string Description = Options.FreeTierDescription;
+        string description = Options.FreeTierDescription;
 
-        string WithDescription(string label) => Description != null ? label + StringTable.StringResource37() + Description : label;
+        string WithDescription(string label) => description != null ? label + StringTable.StringResource37() + description : label;
 
         LicenseStatus status;
         bool pinRejected;
@@ -635,7 +634,7 @@ public sealed class AppLicenseCore
             pinRejected = _pinRejected;
         }
         // The in-flight state takes precedence over pin rejection and every license status.
-        if (IsChecking) return Description != null ? StringTable.StringResource24() + Description : StringTable.StringResource25();
+        if (IsChecking) return description != null ? StringTable.StringResource24() + description : StringTable.StringResource25();
         if (pinRejected) return WithDescription(StringTable.StringResource26());
         string name = DisplayNameOf(_currentProductKey);
         switch (status)
@@ -652,19 +651,19 @@ public sealed class AppLicenseCore
                 if (string.IsNullOrEmpty(suffix)) return trialText;
                 return trialText + StringTable.StringResource37() + suffix;
             case LicenseStatus.TrialExpired:
-                return Description != null ? StringTable.StringResource38() + Description : StringTable.StringResource39() + name;
+                return description != null ? StringTable.StringResource38() + description : StringTable.StringResource39() + name;
             default:
                 // A non-licensed status with a past expiry in the token is reported as an expired
                 // license, not a plain unlicensed state.
                 if (ExpiresUtc() is { } expired && expired < DateTimeOffset.UtcNow)
                 {
                     string expiredAt = expired.ToLocalTime().ToString(StringTable.StringResource30());
-                    if (Description != null) return $"{StringTable.StringResource40()}{expiredAt}{StringTable.StringResource41()}{Description}";
+                    if (description != null) return $"{StringTable.StringResource40()}{expiredAt}{StringTable.StringResource41()}{description}";
                     return $"{StringTable.StringResource40()}{expiredAt}{StringTable.StringResource42()}{name}";
                 }
                 string notLicensedText = Options.NotLicensedText;
                 if (!string.IsNullOrEmpty(notLicensedText)) return notLicensedText;
-                if (Description != null) return Description;
+                if (description != null) return description;
                 if (!Options.TrialOffered) return StringTable.StringResource43();
                 return StringTable.StringResource44();
         }
@@ -705,7 +704,7 @@ public sealed class AppLicenseCore
     private static bool _IsClockError(string error) => error != null && error.Contains(StringTable.StringResource48(), StringComparison.OrdinalIgnoreCase);
 
     /// <summary>True for the transport failure that triggers the fallback API URL.</summary>
-    private static bool _IsPht(string s) => s != null && s.StartsWith(StringTable.StringResource49(), StringComparison.Ordinal);
+    private static bool _IsTransportError(string s) => s != null && s.StartsWith(StringTable.StringResource49(), StringComparison.Ordinal);
 
     private static string _ReadTokenFromLicenseFile(string licensePath) => _ReadStringProperty(licensePath, StringTable.StringResource9());
 
