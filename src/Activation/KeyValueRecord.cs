@@ -1,10 +1,3 @@
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Security.Cryptography;
-using System.Text.Json;
-using System.Text.Json.Serialization;
-using SOLMEVIO.Tools;
-
 namespace Activation;
 
 /// <summary>

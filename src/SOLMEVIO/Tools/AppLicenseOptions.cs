@@ -1,7 +1,7 @@
 namespace SOLMEVIO.Tools;
 
 /// <summary>
-/// Configuration for <see cref="AppLicense.Initialize"/>. Only
+/// Configuration for <see cref="AppLicenseCore.Initialize"/>. Only
 /// <see cref="ProductKey"/> and <see cref="LicenseFilePath"/> are required.
 /// </summary>
 public sealed class AppLicenseOptions

@@ -1,7 +1,3 @@
-using System.Net.Http;
-using System.Text.Json;
-using Microsoft.Win32;
-
 namespace SOLMEVIO.Tools
 {
     /// <summary>

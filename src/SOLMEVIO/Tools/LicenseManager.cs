@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using System.Net.Http;
-using System.Net.Http.Json;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using Activation;
 using Resources;
