@@ -313,14 +313,14 @@ public sealed class AppLicenseCore
 
     /// <summary>Runs one activation under <paramref name="candidateKey"/> (when the app has
     /// additional product keys) and restores the license manager's state afterwards.</summary>
-    private async Task<(bool ok, string message)> _ActivateViaServerAsync(string candidateKey, string productKey, string email, Action<string> progress)
+    private async Task<(bool ok, string message)> _ActivateViaServerAsync(string candidateKey, string licenseKey, string email, Action<string> progress)
     {
         // The override is only needed when alternates exist. With a single key, initialization
         // already resolves to ProductKey.
         _productKeyOverride = Options.AdditionalProductKeys.Count == 0 ? null : candidateKey;
         try
         {
-            return await _RunLicenseOperationAsync(() => LicenseManager.ActivateAsync(productKey, email), progress);
+            return await _RunLicenseOperationAsync(() => LicenseManager.ActivateAsync(licenseKey, email), progress);
         }
         finally
         {
@@ -573,13 +573,13 @@ public sealed class AppLicenseCore
                 catch (ArgumentOutOfRangeException) { return null; }
             }
 
-            string nestedText = root.TryGetProperty(StringTable.StringResource19(), out var nested) && nested.ValueKind == JsonValueKind.Object
+            string type = root.TryGetProperty(StringTable.StringResource19(), out var nested) && nested.ValueKind == JsonValueKind.Object
                 && nested.TryGetProperty(StringTable.StringResource20(), out var nestedValue) && nestedValue.ValueKind == JsonValueKind.String ? nestedValue.GetString() : null;
             return new AppLicenseDetails(
                 ReadString(StringTable.StringResource2()) ?? _currentProductKey,
                 ReadString(StringTable.StringResource21()),
                 ReadString(StringTable.StringResource22()),
-                nestedText,
+                type,
                 ReadUnixTime(StringTable.StringResource23()),
                 ReadUnixTime(StringTable.StringResource18()),
                 Environment.MachineName,
